@@ -38,6 +38,9 @@ namespace ZalvaTro.Tests
 
         private DataGridView Grille => C<DataGridView>("dataGridView_result");
 
+        private static readonly (string, int)[] Exemple =
+            { ("Alpha/notes.txt", 1500), ("Alpha/Beta/photo.jpg", 300), ("Gamma/NOTES.md", 42), ("top.bin", 7) };
+
         // Makes the files under the temp root: relative path and size in bytes.
         private void Fichiers(params (string chemin, int taille)[] fichiers)
         {
@@ -159,8 +162,7 @@ namespace ZalvaTro.Tests
         [Fact]
         public void J3_FileSearchKeepsFilesByKeywordAndMinimumSize()
         {
-            Fichiers(("Alpha/notes.txt", 1500), ("Alpha/Beta/photo.jpg", 300), ("Gamma/NOTES.md", 42),
-                ("top.bin", 7));
+            Fichiers(Exemple);
             Ouvrir();
 
             Rechercher("  NoTeS ", 1500, false);
@@ -178,8 +180,7 @@ namespace ZalvaTro.Tests
         [Fact]
         public void J4_FolderSearchJudgesEachFolderBelowTheRootOnItsCumulatedSize()
         {
-            Fichiers(("Alpha/notes.txt", 1500), ("Alpha/Beta/photo.jpg", 300), ("Gamma/NOTES.md", 42),
-                ("top.bin", 7));
+            Fichiers(Exemple);
             Ouvrir();
 
             // The root's own name holds an "a" and its size passes, yet it is never a row.
