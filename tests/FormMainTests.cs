@@ -31,12 +31,12 @@ namespace ZalvaTro.Tests
             if (Directory.Exists(_racine)) Directory.Delete(_racine, true);
         }
 
-        private T C<T>(string nom) where T : Control
+        private T Controle<T>(string nom) where T : Control
         {
             return (T)_fenetre.Controls.Find(nom, true).Single();
         }
 
-        private DataGridView Grille => C<DataGridView>("dataGridView_result");
+        private DataGridView Grille => Controle<DataGridView>("dataGridView_result");
 
         private static readonly (string, int)[] Exemple =
             { ("Alpha/notes.txt", 1500), ("Alpha/Beta/photo.jpg", 300), ("Gamma/NOTES.md", 42), ("top.bin", 7) };
@@ -65,25 +65,26 @@ namespace ZalvaTro.Tests
 
         private void Rechercher(string motCle, decimal octets, bool parDossier)
         {
-            C<RadioButton>("radioButton_location").Checked = true;
-            C<TextBox>("textBox_location").Text = _racine;
-            C<TextBox>("textBox_motclé").Text = motCle;
-            C<NumericUpDown>("numericUpDown_octets").Value = octets;
-            C<RadioButton>(parDossier ? "radioButton_dossier" : "radioButton_fichier").Checked = true;
-            C<Button>("button_search").PerformClick();
+            Controle<RadioButton>("radioButton_location").Checked = true;
+            Controle<TextBox>("textBox_location").Text = _racine;
+            Controle<TextBox>("textBox_motclé").Text = motCle;
+            Controle<NumericUpDown>("numericUpDown_octets").Value = octets;
+            Controle<RadioButton>(parDossier ? "radioButton_dossier" : "radioButton_fichier").Checked = true;
+            Controle<Button>("button_search").PerformClick();
             Attendre(Fini);
         }
 
         private bool Fini()
         {
-            return !C<Button>("button_stop").Enabled && C<Label>("label_encours").Text == "Terminé";
+            return !Controle<Button>("button_stop").Enabled
+                && Controle<Label>("label_encours").Text == "Terminé";
         }
 
         // Whether the drive list, the location field and "..." are usable.
         private bool[] ChampsDuLieu()
         {
-            return new[] { C<ComboBox>("comboBox_lecteur").Enabled, C<TextBox>("textBox_location").Enabled,
-                C<Button>("button_parcourir").Enabled };
+            return new[] { Controle<ComboBox>("comboBox_lecteur").Enabled,
+                Controle<TextBox>("textBox_location").Enabled, Controle<Button>("button_parcourir").Enabled };
         }
 
         private string[] Lignes()
@@ -93,14 +94,14 @@ namespace ZalvaTro.Tests
                 .ToArray();
         }
 
-        private string P(string relatif)
+        private string Chemin(string relatif)
         {
             return Path.Combine(_racine, relatif);
         }
 
         private int Ligne(string relatif)
         {
-            return Array.FindIndex(Lignes(), l => l.StartsWith(P(relatif) + "|"));
+            return Array.FindIndex(Lignes(), l => l.StartsWith(Chemin(relatif) + "|"));
         }
 
         // Raises one of the grid's protected On... methods, as a mouse action would.
@@ -133,99 +134,99 @@ namespace ZalvaTro.Tests
         }
 
         [Fact]
-        public void J1_StartsOnTheFirstReadyFixedDriveForFiles()
+        public void StartsOnTheFirstReadyFixedDriveForFiles()
         {
             Ouvrir();
             string[] lecteurs = DriveInfo.GetDrives()
                 .Where(d => d.DriveType == DriveType.Fixed && d.IsReady).Select(d => d.Name).ToArray();
-            var liste = C<ComboBox>("comboBox_lecteur");
+            var liste = Controle<ComboBox>("comboBox_lecteur");
 
-            Assert.True(C<RadioButton>("radioButton_lecteur").Checked);
+            Assert.True(Controle<RadioButton>("radioButton_lecteur").Checked);
             Assert.Equal(lecteurs, liste.Items.Cast<string>());
             Assert.Equal(0, liste.SelectedIndex);
             Assert.Equal(new[] { true, false, false }, ChampsDuLieu());
-            Assert.True(C<RadioButton>("radioButton_fichier").Checked);
-            Assert.False(C<Button>("button_stop").Enabled);
+            Assert.True(Controle<RadioButton>("radioButton_fichier").Checked);
+            Assert.False(Controle<Button>("button_stop").Enabled);
         }
 
         [Fact]
-        public void J2_LocationChoiceSwapsTheUsableFields()
+        public void LocationChoiceSwapsTheUsableFields()
         {
             Ouvrir();
-            C<RadioButton>("radioButton_location").Checked = true;
+            Controle<RadioButton>("radioButton_location").Checked = true;
             Assert.Equal(new[] { false, true, true }, ChampsDuLieu());
 
-            C<RadioButton>("radioButton_lecteur").Checked = true;
+            Controle<RadioButton>("radioButton_lecteur").Checked = true;
             Assert.Equal(new[] { true, false, false }, ChampsDuLieu());
         }
 
         [Fact]
-        public void J3_FileSearchKeepsFilesByKeywordAndMinimumSize()
+        public void FileSearchKeepsFilesByKeywordAndMinimumSize()
         {
             Fichiers(Exemple);
             Ouvrir();
 
             Rechercher("  NoTeS ", 1500, false);
-            Assert.Equal(new[] { P("Alpha/notes.txt") + "|1500" }, Lignes());
-            Assert.Equal("Nombre de résultat : 1", C<Label>("label_titleResult").Text);
-            TreeNode haut = C<TreeView>("treeView_result").Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(new[] { Chemin("Alpha/notes.txt") + "|1500" }, Lignes());
+            Assert.Equal("Nombre de résultat : 1", Controle<Label>("label_titleResult").Text);
+            TreeNode haut = Controle<TreeView>("treeView_result").Nodes.Cast<TreeNode>().Single();
             Assert.Equal(_racine, haut.Text);
             Assert.Equal("notes.txt", haut.Nodes.Cast<TreeNode>().Single(n => n.Text == "Alpha").Nodes[0].Text);
 
             Rechercher("", 0, false);
             Assert.Equal(4, Grille.RowCount);
-            Assert.Equal("Nombre de résultat : 4", C<Label>("label_titleResult").Text);
+            Assert.Equal("Nombre de résultat : 4", Controle<Label>("label_titleResult").Text);
         }
 
         [Fact]
-        public void J4_FolderSearchJudgesEachFolderBelowTheRootOnItsCumulatedSize()
+        public void FolderSearchJudgesEachFolderBelowTheRootOnItsCumulatedSize()
         {
             Fichiers(Exemple);
             Ouvrir();
 
             // The root's own name holds an "a" and its size passes, yet it is never a row.
             Rechercher("A", 300, true);
-            Assert.Equal(new[] { P("Alpha/Beta") + "|300", P("Alpha") + "|1800" },
+            Assert.Equal(new[] { Chemin("Alpha/Beta") + "|300", Chemin("Alpha") + "|1800" },
                 Lignes().OrderBy(l => l, StringComparer.Ordinal));
         }
 
         [Fact]
-        public void J5_J6_DriveSearchStopsOnDemandAndANewSearchThenRuns()
+        public void DriveSearchStopsOnDemandAndANewSearchThenRuns()
         {
             Fichiers(("a.txt", 1));
             Ouvrir();
-            C<Button>("button_search").PerformClick();
+            Controle<Button>("button_search").PerformClick();
             Attendre(() => Grille.RowCount > 0);
 
-            C<Button>("button_stop").PerformClick();
+            Controle<Button>("button_stop").PerformClick();
             int lignes = Grille.RowCount;
             Attendre(Fini);
             Assert.Equal(lignes, Grille.RowCount);
-            Assert.True(C<Button>("button_search").Enabled);
+            Assert.True(Controle<Button>("button_search").Enabled);
             Assert.Equal(new[] { true, false, false }, ChampsDuLieu());
 
             Rechercher("", 0, false);
-            Assert.Equal(new[] { P("a.txt") + "|1" }, Lignes());
+            Assert.Equal(new[] { Chemin("a.txt") + "|1" }, Lignes());
         }
 
         [Fact]
-        public void J7_AnEmptyOrMissingLocationWarnsAndStartsNothing()
+        public void AnEmptyOrMissingLocationWarnsAndStartsNothing()
         {
             Ouvrir();
-            C<RadioButton>("radioButton_location").Checked = true;
+            Controle<RadioButton>("radioButton_location").Checked = true;
             foreach (string lieu in new[] { "", _racine })
             {
-                C<TextBox>("textBox_location").Text = lieu;
-                string message = BoiteFermee(() => C<Button>("button_search").PerformClick());
+                Controle<TextBox>("textBox_location").Text = lieu;
+                string message = BoiteFermee(() => Controle<Button>("button_search").PerformClick());
 
                 Assert.Equal("Recherche: L'emplacement de recherche est introuvable.", message);
                 Assert.Equal(0, Grille.RowCount);
-                Assert.False(C<Button>("button_stop").Enabled);
+                Assert.False(Controle<Button>("button_stop").Enabled);
             }
         }
 
         [Fact]
-        public void J8_HeaderClickSortsAndASecondClickReverses()
+        public void HeaderClickSortsAndASecondClickReverses()
         {
             Fichiers(("b.txt", 1), ("A.txt", 3), ("c.txt", 2));
             Ouvrir();
@@ -235,28 +236,31 @@ namespace ZalvaTro.Tests
                     new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
 
             clic(0);
-            Assert.Equal(new[] { P("A.txt") + "|3", P("b.txt") + "|1", P("c.txt") + "|2" }, Lignes());
+            Assert.Equal(new[] { Chemin("A.txt") + "|3", Chemin("b.txt") + "|1", Chemin("c.txt") + "|2" },
+                Lignes());
             clic(0);
-            Assert.Equal(new[] { P("c.txt") + "|2", P("b.txt") + "|1", P("A.txt") + "|3" }, Lignes());
+            Assert.Equal(new[] { Chemin("c.txt") + "|2", Chemin("b.txt") + "|1", Chemin("A.txt") + "|3" },
+                Lignes());
             clic(1);
-            Assert.Equal(new[] { P("b.txt") + "|1", P("c.txt") + "|2", P("A.txt") + "|3" }, Lignes());
+            Assert.Equal(new[] { Chemin("b.txt") + "|1", Chemin("c.txt") + "|2", Chemin("A.txt") + "|3" },
+                Lignes());
         }
 
         [Fact]
-        public void J9_RowClickSelectsItsNodeAndFoldsThePreviousBranch()
+        public void RowClickSelectsItsNodeAndFoldsThePreviousBranch()
         {
             Fichiers(("a/b/c/un.txt", 1), ("a/d/deux.txt", 2));
             Ouvrir();
             Rechercher("", 0, false);
-            var arbre = C<TreeView>("treeView_result");
+            var arbre = Controle<TreeView>("treeView_result");
 
             Souris("OnCellClick", new DataGridViewCellEventArgs(0, Ligne("a/b/c/un.txt")));
-            Assert.Equal(P("a/b/c/un.txt"), arbre.SelectedNode.Tag);
+            Assert.Equal(Chemin("a/b/c/un.txt"), arbre.SelectedNode.Tag);
             TreeNode b = arbre.SelectedNode.Parent.Parent;
             Assert.True(b.IsExpanded);
 
             Souris("OnCellClick", new DataGridViewCellEventArgs(1, Ligne("a/d/deux.txt")));
-            Assert.Equal(P("a/d/deux.txt"), arbre.SelectedNode.Tag);
+            Assert.Equal(Chemin("a/d/deux.txt"), arbre.SelectedNode.Tag);
             Assert.False(b.IsExpanded);
             Assert.True(b.Parent.IsExpanded);
         }
@@ -284,14 +288,14 @@ namespace ZalvaTro.Tests
 
             Rechercher("", 0, false);
             Assert.Null(ouvrir("d/f.txt"));
-            Assert.Equal(new[] { "/select," + P("d/f.txt") }, lignesDuJournal(1));
-            File.Delete(P("d/parti.txt"));
+            Assert.Equal(new[] { "/select," + Chemin("d/f.txt") }, lignesDuJournal(1));
+            File.Delete(Chemin("d/parti.txt"));
             Assert.Equal("Explorateur Windows: Cet élément n'existe plus (ou son chemin dépasse 260 "
-                + "caractères) :\n" + P("d/parti.txt"), ouvrir("d/parti.txt"));
+                + "caractères) :\n" + Chemin("d/parti.txt"), ouvrir("d/parti.txt"));
 
             Rechercher("", 0, true);
             Assert.Null(ouvrir("d"));
-            Assert.Equal(new[] { "/select," + P("d/f.txt"), P("d") }, lignesDuJournal(2));
+            Assert.Equal(new[] { "/select," + Chemin("d/f.txt"), Chemin("d") }, lignesDuJournal(2));
             File.Delete(journal);
         }
     }
