@@ -65,7 +65,7 @@ namespace ZalvaTro
         // au thread de pool via Task.Run.
         private async void button_search_Click(object sender, EventArgs e)
         {
-            // --- Etape 1 : le point de depart ---
+            // Le point de depart.
             // Un lecteur entier (C:\) ou un seul de ses dossiers.
             string racine = radioButton_lecteur.Checked
                 ? comboBox_lecteur.SelectedItem?.ToString() ?? comboBox_lecteur.Text
@@ -78,16 +78,16 @@ namespace ZalvaTro
                 return;
             }
 
-            // --- Etape 2 : quoi mesurer ---
+            // Quoi mesurer.
             bool modeDossier = radioButton_dossier.Checked;
 
-            // --- Etape 3 : par mot-cle (facultatif : vide = tout) ---
+            // Par mot-cle (facultatif : vide = tout).
             string motCle = textBox_motclé.Text.Trim();
 
-            // --- Etape 4 : et a partir de combien d'octets (0 = pas de filtre) ---
+            // Et a partir de combien d'octets (0 = pas de filtre).
             long tailleMin = Math.Max(0, (long)numericUpDown_octets.Value);
 
-            // --- Etape 5 : lancer la recherche ---
+            // Lancer la recherche.
             _racine = Path.GetFullPath(racine);
 
             // Repart d'un ecran vide, y compris les resultats de la recherche precedente
@@ -179,7 +179,7 @@ namespace ZalvaTro
             // assez longue pour que le cout du Tick, dix fois par seconde,
             // reste negligeable.
             _minuteur.Interval = 100;
-            _minuteur.Tick += new EventHandler(minuteur_Tick);
+            _minuteur.Tick += minuteur_Tick;
 
             // Les deux colonnes du tableau, si le concepteur ne les a pas declarees.
             if (dataGridView_result.Columns.Count == 0)
@@ -193,31 +193,25 @@ namespace ZalvaTro
             // Mode virtuel : la grille lit les resultats a la demande, sans recreer
             // de ligne a chaque ajout.
             dataGridView_result.VirtualMode = true;
-            dataGridView_result.CellValueNeeded +=
-                new DataGridViewCellValueEventHandler(dataGridView_result_CellValueNeeded);
+            dataGridView_result.CellValueNeeded += dataGridView_result_CellValueNeeded;
 
             // En VirtualMode le tri automatique n'est pas possible. Les en-tetes restent
             // cliquables : c'est le code qui trie la liste des resultats, puis
             // reaffiche la grille entiere.
             foreach (DataGridViewColumn colonne in dataGridView_result.Columns)
                 colonne.SortMode = DataGridViewColumnSortMode.Programmatic;
-            dataGridView_result.ColumnHeaderMouseClick +=
-                new DataGridViewCellMouseEventHandler(dataGridView_result_ColumnHeaderMouseClick);
-            dataGridView_result.CellClick +=
-                new DataGridViewCellEventHandler(dataGridView_result_CellClick);
+            dataGridView_result.ColumnHeaderMouseClick += dataGridView_result_ColumnHeaderMouseClick;
+            dataGridView_result.CellClick += dataGridView_result_CellClick;
 
             // L'element choisi reste en surbrillance une fois l'arbre hors focus.
             treeView_result.HideSelection = false;
 
             // Clic droit sur une ligne : proposer d'ouvrir le dossier dans l'Explorateur.
             var menuOuvrir = new ToolStripMenuItem("Ouvrir le dossier dans l'Explorateur Windows");
-            menuOuvrir.Click += new EventHandler(menuOuvrirDossier_Click);
+            menuOuvrir.Click += menuOuvrirDossier_Click;
             _menuResultat.Items.Add(menuOuvrir);
-            dataGridView_result.CellMouseDown +=
-                new DataGridViewCellMouseEventHandler(dataGridView_result_CellMouseDown);
-            dataGridView_result.RowContextMenuStripNeeded += new
-                DataGridViewRowContextMenuStripNeededEventHandler(
-                    dataGridView_result_RowContextMenuStripNeeded);
+            dataGridView_result.CellMouseDown += dataGridView_result_CellMouseDown;
+            dataGridView_result.RowContextMenuStripNeeded += dataGridView_result_RowContextMenuStripNeeded;
 
             // Les octets en chiffres groupes par milliers, sans decimale.
             if (dataGridView_result.Columns.Count > 1)
@@ -808,7 +802,7 @@ namespace ZalvaTro
         {
             // Example: C:\Users\ becomes C:\Users, and C:\ becomes C:. Every _noeuds key goes
             // through this, so every lookup must too.
-            return chemin.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return chemin.TrimEnd(Separateurs);
         }
 
         // Null pour "C:" ou pour une racine seule.
